@@ -274,6 +274,7 @@ namespace TritiumIS
         {
             lblMain.Text = "Click NEXT to install Tritium into the following location:\n\n";
             lblMain.Text += m_strInstallPath;
+            pbChange.Show();
         }
 
         /// <summary>
@@ -613,6 +614,7 @@ namespace TritiumIS
             {
                 m_strInstallPath = fbdFolderDlg.SelectedPath;
             }
+            ChooseInstallLocation();
         }
 
         private void pbBack_Click(object sender, EventArgs e)
