@@ -318,6 +318,7 @@ namespace TritiumIS
             pbChange.Hide();
             pbBack.Hide();
             pbNext.Hide();
+            lblClose.Hide();
             Installer installer = new Installer();
             lblFileList.Show();
             lblMain.Text = "Updating Direct X files if necessary...";
@@ -502,6 +503,7 @@ namespace TritiumIS
             lblMain.Text = "Installation Complete.";
             this.Refresh();
             pbExit.Show();
+            lblClose.Show();
             Application.DoEvents();
         }
 
@@ -605,7 +607,10 @@ namespace TritiumIS
 
         private void pbChange_Click(object sender, EventArgs e)
         {
-            fbdFolderDlg.ShowDialog();
+            if (fbdFolderDlg.ShowDialog() != DialogResult.OK)
+            {
+                return;
+            }
             if (!fbdFolderDlg.SelectedPath.EndsWith("\\"))
             {
                 m_strInstallPath = fbdFolderDlg.SelectedPath + "\\";

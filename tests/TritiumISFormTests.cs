@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
 using TritiumIS;
 using Xunit;
@@ -39,6 +40,19 @@ namespace TritiumIS.Tests
                 form.ChooseInstallLocation();
                 Assert.True(form.Controls["pbChange"].Visible);
                 Assert.EndsWith("\n\n/opt/pf\\Bririra Digital\\Tritium\\", form.Controls["lblMain"].Text);
+
+                // Change, then Cancel in the folder dialog, keeps the path.
+                using (Timer timer = new Timer())
+                {
+                    timer.Tick += delegate
+                    {
+                        timer.Stop();
+                        Application.OpenForms[1].Close();
+                    };
+                    timer.Start();
+                    typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form.Controls["pbChange"], new object[] { EventArgs.Empty });
+                }
+                Assert.EndsWith("\n\n/opt/pf\\Bririra Digital\\Tritium\\", form.Controls["lblMain"].Text);
             }
         }
 
@@ -72,7 +86,11 @@ namespace TritiumIS.Tests
                 using (TritiumISForm form = new TritiumISForm())
                 {
                     form.Show();
+                    bool bCloseShownDuringInstall = false;
+                    form.Controls["lblFileList"].TextChanged += delegate { bCloseShownDuringInstall |= form.Controls["lblClose"].Visible; };
                     form.StartInstallation();
+                    Assert.False(bCloseShownDuringInstall);
+                    Assert.True(form.Controls["lblClose"].Visible);
                     Assert.Equal("Installation Complete.", form.Controls["lblMain"].Text);
                     Assert.True(form.Controls["pbExit"].Visible);
                     Assert.Equal(425, form.Controls["pbProgress"].Width);
