@@ -367,8 +367,8 @@ namespace TritiumIS
             Directory.CreateDirectory(m_strInstallPath);
             // Also need to create the global data directories
             string strGlobalData = Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData) + "\\Bririra Digital";
-            string strGlobalData2 = strGlobalData + "\\Tritium\\";
-            string strTexturePath = strGlobalData2 + "Textures\\";
+            string strDataPath = strGlobalData + "\\Tritium\\";
+            string strTexturePath = strDataPath + "Textures\\";
             // Deletes and rebuilds the per-user data tree in the same way, so stale data and
             // textures from an earlier install are removed.
             if (Directory.Exists(strGlobalData))
@@ -378,7 +378,7 @@ namespace TritiumIS
             // CreateDirectory also creates missing parents; the three calls just make each level
             // explicit.
             Directory.CreateDirectory(strGlobalData);
-            Directory.CreateDirectory(strGlobalData2);
+            Directory.CreateDirectory(strDataPath);
             Directory.CreateDirectory(strTexturePath);
 
             ArrayList alAppFiles = new ArrayList();
@@ -439,7 +439,7 @@ namespace TritiumIS
             {
                 Application.DoEvents();
                 string strFilename = Path.GetFileName(strOtherFile);
-                string strNewPath = strGlobalData2 + strFilename;
+                string strNewPath = strDataPath + strFilename;
                 lblFileList.Text = strNewPath;
                 lblFileList.Refresh();
                 pbProgress.Width += (int)fFileSize;
@@ -464,12 +464,12 @@ namespace TritiumIS
             Application.DoEvents();
 
             // Now create the shortcuts...
-            string strProgramFilesFolder = Environment.GetFolderPath(System.Environment.SpecialFolder.Programs);
+            string strProgramsFolder = Environment.GetFolderPath(System.Environment.SpecialFolder.Programs);
             string strDesktopFolder = Environment.GetFolderPath(System.Environment.SpecialFolder.DesktopDirectory);
-            Directory.CreateDirectory(strProgramFilesFolder + "\\Bririra Digital");
-            string strTritiumLink = strProgramFilesFolder + "\\Bririra Digital\\Tritium Command Line.lnk";
-            string strTritiumSTLink = strProgramFilesFolder + "\\Bririra Digital\\Tritium ST.lnk";
-            string strTritiumUIS = strProgramFilesFolder + "\\Bririra Digital\\Uninstall Tritium.lnk";
+            Directory.CreateDirectory(strProgramsFolder + "\\Bririra Digital");
+            string strTritiumLink = strProgramsFolder + "\\Bririra Digital\\Tritium Command Line.lnk";
+            string strTritiumSTLink = strProgramsFolder + "\\Bririra Digital\\Tritium ST.lnk";
+            string strTritiumUISLink = strProgramsFolder + "\\Bririra Digital\\Uninstall Tritium.lnk";
             string strDesktopLink = strDesktopFolder + "\\Tritium.lnk";
             string strExeTarget = m_strInstallPath + "Tritium.exe";
             string strSTTarget = m_strInstallPath + "TritiumST.exe";
@@ -487,7 +487,7 @@ namespace TritiumIS
             myShortcut.Description = "Tritium ST (Settings and Themes)";
             myShortcut.TargetPath = strSTTarget;
             myShortcut.Save();
-            myShortcut = (IWshRuntimeLibrary.IWshShortcut)wshShell.CreateShortcut(strTritiumUIS);
+            myShortcut = (IWshRuntimeLibrary.IWshShortcut)wshShell.CreateShortcut(strTritiumUISLink);
             myShortcut.Description = "Uninstall Tritium";
             myShortcut.TargetPath = strUISPath;
             myShortcut.Save();
