@@ -416,7 +416,7 @@ namespace TritiumIS
 
 
             // Pre-load the progress bar based on number of files
-            float fFileSize = (float)pbProgress.Width / (float)(alAppFiles.Count + alOtherFiles.Count + alTextures.Count);
+            float fFileSize = (float)pbProgress.Width / (alAppFiles.Count + alOtherFiles.Count + alTextures.Count);
 
             // Copy our files to the Bririra folder
             foreach (string strAppFile in alAppFiles)
